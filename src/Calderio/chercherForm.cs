@@ -30,6 +30,7 @@ namespace Calderio
 		private System.Windows.Forms.MenuItem menuItem3;
 		private System.Windows.Forms.MenuItem menuItem4;
 		private System.Windows.Forms.MenuItem menuItem5;
+		private System.Windows.Forms.MenuItem menuItem6;
 		private  ArrayList _villes;
 		/// <summary>
 		/// True while the first menu item runs a search. False once the result list has focus, when
@@ -85,6 +86,7 @@ namespace Calderio
 			this.menuItem3 = new System.Windows.Forms.MenuItem();
 			this.menuItem4 = new System.Windows.Forms.MenuItem();
 			this.menuItem5 = new System.Windows.Forms.MenuItem();
+			this.menuItem6 = new System.Windows.Forms.MenuItem();
 			this.LbVille = new System.Windows.Forms.Label();
 			this.TbVille = new System.Windows.Forms.TextBox();
 			this.TbCp = new System.Windows.Forms.TextBox();
@@ -101,11 +103,14 @@ namespace Calderio
 			this.menuItem1.Text = "Chercher";
 			this.menuItem1.Click += new System.EventHandler(this.menuItem1_Click);
 			this.menuItem2.MenuItems.Add(this.menuItem3);
+			this.menuItem2.MenuItems.Add(this.menuItem6);
 			this.menuItem2.MenuItems.Add(this.menuItem4);
 			this.menuItem2.MenuItems.Add(this.menuItem5);
 			this.menuItem2.Text = "Menu";
 			this.menuItem3.Text = "Nouvelle saisie";
 			this.menuItem3.Click += new System.EventHandler(this.menuItem3_Click);
+			this.menuItem6.Text = "Modifier la saisie";
+			this.menuItem6.Click += new System.EventHandler(this.menuItem6_Click);
 			this.menuItem4.Text = "-";
 			this.menuItem5.Text = "Annuler";
 			this.menuItem5.Click += new System.EventHandler(this.menuItem5_Click);

@@ -106,11 +106,11 @@ namespace InputMod
         public static string GetDirectory()
         {
             Assembly a = Assembly.GetExecutingAssembly();
-            // CodeBase is a URI string. GetDirectoryName drops the file name and Uri.LocalPath
-            // turns the rest into a plain path with no trailing separator, which is why callers
-            // add "\\" themselves.
-            Uri u = new Uri(Path.GetDirectoryName(a.GetName().CodeBase));
-            return u.LocalPath;
+            // CodeBase is a URI string. Uri.LocalPath turns it into a plain path, and
+            // GetDirectoryName then drops the file name, leaving no trailing separator, which is
+            // why callers add "\\" themselves.
+            Uri u = new Uri(a.GetName().CodeBase);
+            return Path.GetDirectoryName(u.LocalPath);
         }
     }
 }
