@@ -710,7 +710,7 @@ namespace Calderio
     
 		private void menuItem12_Click(object sender, System.EventArgs e)
 		{
-			spl.ShowDialog();
+			new Splash().ShowDialog();
 		}
     
 		/// <summary>

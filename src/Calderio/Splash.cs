@@ -65,8 +65,6 @@ namespace Calderio
 		/// </summary>
 		private void Splash_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			// Sous Mono, Close seul ne termine pas le dialogue d'une fenêtre déjà montrée puis cachée.
-			DialogResult=DialogResult.Cancel;
 			Close();
 		}
 

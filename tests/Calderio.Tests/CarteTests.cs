@@ -184,16 +184,21 @@ namespace Calderio.Tests
 		{
 			using (Form1 f = Pilote.Principale())
 			{
-				Form accueil = Pilote.Champ<Form>(f, "spl");
+				Form accueil = null;
+				bool clavier = false;
 				Pilote.Dialogues(delegate { Pilote.Menu(f, "menuItem12"); }, delegate(Form a)
 				{
-					Assert.Same(accueil, a);
+					accueil = a;
+					// Le dialogue doit avoir le clavier pour qu'une touche le ferme.
+					clavier = a.Focused;
+					Assert.IsType<Splash>(a);
 					a.Width = 320;
 					Assert.Equal(new Size(320, 240), Pilote.Champ<PictureBox>(a, "pictureBox1").Image.Size);
 					a.Width = 176;
 					Assert.Equal(new Size(176, 220), Pilote.Champ<PictureBox>(a, "pictureBox1").Image.Size);
 					Pilote.Touche(a, "Splash_KeyDown", Keys.A);
 				});
+				Assert.True(clavier);
 				Assert.False(accueil.Visible);
 			}
 		}
