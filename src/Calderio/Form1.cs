@@ -686,6 +686,7 @@ namespace Calderio
 
 			pictureBox1.Location = new Point(0,0);
 			pictureBox1.CurrentIndex = -1;
+			pictureBox1.Refresh();
 			// The centre is taken from the picture box, which can be smaller than the client area
 			// in the wide layout.
 			centrex = pictureBox1.Size.Width /2;

@@ -132,7 +132,10 @@ namespace Calderio.Tests
 		{
 			using (Form1 f = AvecVilles("paris;lyon"))
 			{
+				bool redessinee = false;
+				Pilote.Carte(f).Invalidated += delegate { redessinee = true; };
 				Pilote.Touche(f, "Form1_KeyDown", Keys.D3);
+				Assert.True(redessinee);
 				Assert.Empty(Pilote.Carte(f).Villes);
 				Assert.Equal(-1, Pilote.Carte(f).CurrentIndex);
 				foreach (string champ in new[] { "TbVille", "TbCp", "TbCi", "tbDpt", "TbPop90", "tbPop99", "TbLatitude", "tbLongitude", "tbSuperficie", "tbHmin", "tbHmax", "lbVille", "lbCp1", "lbInsee1", "lbDpt1", "lbPop901", "lbPop991", "lbLat1", "lbLong1" })
