@@ -5,8 +5,9 @@
 #include <stdlib.h>
 #include <string.h>
 
-/* Les appelants passent un new StringBuilder(), de 16 caractères. */
-#define CAPACITE 16
+/* La cellule est écrite entière, dans la limite de 255 caractères : les appelants passent un
+   new StringBuilder(256). */
+#define CAPACITE 255
 
 int CTGetCellInfo(int nCellNo, char *pDest)
 {

@@ -48,7 +48,8 @@ namespace LearnCell
 		public static bool GetCurrentCell(ref string curCell)
 		{
 			
-			StringBuilder value=new StringBuilder();
+			// CellTrack writes the whole cell string. The buffer leaves it 255 characters.
+			StringBuilder value=new StringBuilder(256);
 			try
 			{
 				// Any exception from the native call, such as a missing CellTrack.dll, is
@@ -100,7 +101,7 @@ namespace LearnCell
 		public static bool GetCellInfo(int nCellNo, ref sCell curCell)
 		{
 			string[] split=new string[]{"","","",""};
-			StringBuilder SBuilder=new StringBuilder();
+			StringBuilder SBuilder=new StringBuilder(256);
 			try
 			{
 				if(CTGetCellInfo(nCellNo,SBuilder))
@@ -208,8 +209,12 @@ namespace LearnCell
 		public bool Exists( )
 		{
 			SqlDataReader sqlDR=Select();
-			// True when the query yields at least one row. Only the first row is read.
-			return (sqlDR.Read());
+			// True when the query yields at least one row, false when it fails. Only the first
+			// row is read, and the reader is closed.
+			if (sqlDR==null) return false;
+			bool existe=sqlDR.Read();
+			sqlDR.Close();
+			return existe;
 		}
 
 		public int Insert( string InsertCommand )
@@ -275,6 +280,7 @@ namespace LearnCell
 		public DataTable GetDataTable()
 		{
 			SqlDataReader SqlDR=Select();
+			if (SqlDR==null) return null;
 			DataTable dt=new DataTable();
 			foreach (DataRow r in SqlDR.GetSchemaTable().Rows)
 			{
@@ -299,11 +305,13 @@ namespace LearnCell
 				}
 				dt.Rows.Add(drT);
 			}
+			SqlDR.Close();
 			return dt;
 		}
 		public void Fill(ListView lv)
 		{	
 			SqlDataReader SqlDR=Select();
+			if (SqlDR==null) return;
 			lv.BeginUpdate();
 			lv.Clear();
 			SqlDR.GetSchemaTable();
@@ -325,6 +333,7 @@ namespace LearnCell
 				}
 				lv.Items.Add(lvi);
 			}
+			SqlDR.Close();
 			lv.EndUpdate();
 		}
 

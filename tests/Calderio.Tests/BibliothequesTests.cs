@@ -41,6 +41,9 @@ namespace Calderio.Tests
 			Assert.Equal(2, bd.Update());
 			Assert.Equal(1, bd.Delete("DELETE FROM ville WHERE nom = 'Nice'"));
 			Assert.False(bd.Exists("SELECT nom FROM ville WHERE nom = 'Nice'"));
+			// Exists ferme son lecteur : la table n'est plus verrouillée.
+			Assert.True(bd.Exists("SELECT nom FROM ville"));
+			bd.Exec("DROP TABLE ville");
 		}
 
 		[Fact]
@@ -57,6 +60,21 @@ namespace Calderio.Tests
 			Pilote.Dialogues(delegate { dr = bd.Select("SELECT rien FROM inconnue"); }, Pilote.Message(delegate(string m) { message = m; }));
 			Assert.Null(dr);
 			Assert.Contains("inconnue", message);
+			// Exists, GetDataTable et Fill sur une sélection qui échoue : faux, null, liste intacte.
+			bool existe = true;
+			DataTable dt = new DataTable();
+			ListView lv = new ListView();
+			lv.Items.Add("avant");
+			Action<Form> ferme = Pilote.Message(delegate(string m) { });
+			Pilote.Dialogues(delegate
+			{
+				existe = bd.Exists("SELECT rien FROM inconnue");
+				dt = bd.GetDataTable();
+				bd.Fill(lv);
+			}, ferme, ferme, ferme);
+			Assert.False(existe);
+			Assert.Null(dt);
+			Assert.Single(lv.Items);
 		}
 
 		[Fact]
@@ -108,6 +126,12 @@ namespace Calderio.Tests
 			Assert.Equal("10", c.Mnc);
 			Assert.Equal("4321", c.Id);
 			Assert.False(Cell.GetCellInfo(2, ref c));
+			// Une cellule UMTS dépasse 16 caractères et arrive entière.
+			Environment.SetEnvironmentVariable("CELLTRACK_CELLS", "208-10-12345-123456789;208-10-12345-987654321");
+			Assert.True(Cell.GetCurrentCell(ref c));
+			Assert.Equal("123456789", c.Id);
+			Assert.True(Cell.GetCellInfo(1, ref c));
+			Assert.Equal("987654321", c.Id);
 			Environment.SetEnvironmentVariable("CELLTRACK_CELLS", null);
 			Assert.False(Cell.GetCurrentCell(ref texte));
 			Assert.Equal("208-01-77-", texte);
