@@ -43,17 +43,16 @@ namespace Calderio
 			double lat2;
 			double dist;
 			double radius = (double) 6378.0;
+			Font police = new Font("Nina", 9.0f, FontStyle.Regular);
 
 			// On calcule pour chaque ville
 			foreach (MyPicturebox.PBInfoVille villeMarker in _myPB.Villes)
 			{
-				SizeF size = g.MeasureString ("000.000", new Font("Nina", 9.0f, FontStyle.Regular));
+				SizeF size = g.MeasureString ("000.000", police);
 				int tmp = (int) size.Width + PX_INTER_COLONNES;
 				colName = new ColumnHeader();
 				colName.Text = villeMarker.InfoVille.NomVille;
-				colName.Width  = (int) (g.MeasureString(colName.Text,
-					                                    new Font("Nina", 9.0f, 
-					                                             FontStyle.Regular))).Width
+				colName.Width  = (int) (g.MeasureString(colName.Text, police)).Width
 					             + PX_INTER_COLONNES;
 				
 				// Short names still get a column wide enough for a "000.000" value plus the gap.
@@ -86,7 +85,7 @@ namespace Calderio
 				}
 				listView1.Items.Add(item);
 
-				size = g.MeasureString (item.Text, new Font("Nina", 9.0f, FontStyle.Regular));
+				size = g.MeasureString (item.Text, police);
 				int nameWidth = (int) size.Width + PX_INTER_COLONNES;
 				
 				if (nameWidth > maxWidthName)
@@ -95,6 +94,8 @@ namespace Calderio
 			
 			// Name column fits the widest name, never under 50.
 			listView1.Columns[0].Width = maxWidthName;
+			police.Dispose();
+			g.Dispose();
 
 		}
 

@@ -846,14 +846,16 @@ namespace Calderio
 						iv.Ci = dr.GetInt32(0).ToString();
 						res=-1; 
 					}
-					dr.Close();
-					eSqlite.Close();
+					dr2.Close();
+					eSqlite2.Close();
 				}
 				else
 				{
 					iv = null; 
 					res=-2; 
 				}
+				dr.Close();
+				eSqlite.Close();
 			}
 			else
 			{
@@ -1162,6 +1164,7 @@ namespace Calderio
 					else
 					{
 						this.lbCell.Text = "Impossible de trouver la cellule";
+						this.OldcurrCell = this.currCell;
 					}
 				}
 				else
@@ -1176,6 +1179,7 @@ namespace Calderio
 						// Id "0" makes the branch above show "Impossible de trouver la cellule"
 						// and makes GetInfoVilleByCell return -3.
 						this.currCell.Id= "0";
+						this.OldcurrCell = this.currCell;
 						this.menuItem17.Enabled = false;
 					}
 				}

@@ -126,7 +126,9 @@ namespace Calderio
 			// the bottom. For example, XY.X 50 and a 40 px label give a left edge of 30.
 			if (iv.XY!=Point.Empty)
 			{
-				System.Drawing.SizeF sfVille=g.MeasureString(iv.InfoVille.NomVille,new Font("Nina", 8F, FontStyle.Bold));
+				Font f=new Font("Nina", 8F, FontStyle.Bold);
+				Brush blanc=new SolidBrush(Color.White);
+				System.Drawing.SizeF sfVille=g.MeasureString(iv.InfoVille.NomVille,f);
 				g.FillEllipse(b,iv.XY.X,iv.XY.Y,6,6);
 				int ToCenterX = iv.XY.X-(int)(sfVille.Width/2);
 				if (ToCenterX<VilleZone.X)
@@ -136,10 +138,14 @@ namespace Calderio
 				int ToCenterY=iv.XY.Y+10;
 				if (ToCenterY+sfVille.Height>VilleZone.Height)
 					ToCenterY=iv.XY.Y-10-(int)sfVille.Height;
-				g.FillRectangle(new SolidBrush(Color.White),ToCenterX-2,ToCenterY-2,(int)sfVille.Width+4,(int)sfVille.Height+4);
+				g.FillRectangle(blanc,ToCenterX-2,ToCenterY-2,(int)sfVille.Width+4,(int)sfVille.Height+4);
 				g.DrawRectangle(p,ToCenterX-2,ToCenterY-2,(int)sfVille.Width+4,(int)sfVille.Height+4);
-				g.DrawString(iv.InfoVille.NomVille,new Font("Nina", 8F, FontStyle.Bold),b,ToCenterX,ToCenterY);
+				g.DrawString(iv.InfoVille.NomVille,f,b,ToCenterX,ToCenterY);
+				f.Dispose();
+				blanc.Dispose();
 			}
+			b.Dispose();
+			p.Dispose();
 		}
 		public void Up()
 		{

@@ -161,7 +161,9 @@ namespace Calderio
 			Point[] points=new Point[DepPoint[index].Length];
 			for (int i=0;i<points.Length;i++)
 				points[i]=Projeter(new Point(int.Parse(DepPoint[index][i][0]),int.Parse(DepPoint[index][i][1])),VilleZone);
-			g.DrawPolygon(new Pen(Color.Green,2),points);
+			Pen p=new Pen(Color.Green,2);
+			g.DrawPolygon(p,points);
+			p.Dispose();
 		}
 	}
 }

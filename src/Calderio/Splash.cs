@@ -77,12 +77,14 @@ namespace Calderio
 		{
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Splash));
 			pictureBox1.Size=ClientSize;
+			Image ancienne=pictureBox1.Image;
 			switch (Width)
 			{
 				case 176 : pictureBox1.Image = ((System.Drawing.Image)(resources.GetObject("Splash")));break;
 				case 240 : pictureBox1.Image = ((System.Drawing.Image)(resources.GetObject("SplashQVGA")));break;
 				case 320 : pictureBox1.Image = ((System.Drawing.Image)(resources.GetObject("SplashQVGAl")));break;
 			}
+			if (ancienne!=null && ancienne!=pictureBox1.Image) ancienne.Dispose();
 		}
 	}
 }

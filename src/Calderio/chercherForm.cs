@@ -57,10 +57,10 @@ namespace Calderio
 			InitializeComponent();
 			WindowState=FormWindowState.Maximized;
 			
-			// The Cp and INSEE fields take numeric input. The INSEE value is still uppercased when
-			// queried.
+			// The Cp field takes numeric input. The INSEE field is spelled, as Corsican codes hold
+			// a letter (2A004), and its value is uppercased when queried.
 			InputMod.InputMod.SetInputMode(TbCp,InputMod.InputMod.InputMode.Numbers);
-			InputMod.InputMod.SetInputMode(TbCode,InputMod.InputMod.InputMode.Numbers);
+			InputMod.InputMod.SetInputMode(TbCode,InputMod.InputMod.InputMode.Spell);
 			
 			_villes=new ArrayList();
 		}

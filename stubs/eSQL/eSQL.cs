@@ -47,11 +47,14 @@ namespace eSQL
 		}
 		public SqlDataReader ExecuteReader()
 		{
-			return new SqlDataReader(_cmd.ExecuteReader());
+			return new SqlDataReader(_cmd.ExecuteReader(),_cmd);
 		}
 		public int ExecuteNonQuery()
 		{
-			return _cmd.ExecuteNonQuery();
+			// Une commande non libérée garderait le fichier ouvert après la fermeture de la
+			// connexion.
+			using (_cmd)
+				return _cmd.ExecuteNonQuery();
 		}
 	}
 
@@ -61,10 +64,12 @@ namespace eSQL
 	public class SqlDataReader
 	{
 		private SqliteDataReader _dr;
+		private SqliteCommand _cmd;
 
-		internal SqlDataReader(SqliteDataReader dr)
+		internal SqlDataReader(SqliteDataReader dr, SqliteCommand cmd)
 		{
 			_dr=dr;
+			_cmd=cmd;
 		}
 		public bool Read()
 		{
@@ -73,6 +78,7 @@ namespace eSQL
 		public void Close()
 		{
 			_dr.Close();
+			_cmd.Dispose();
 		}
 		public DataTable GetSchemaTable()
 		{

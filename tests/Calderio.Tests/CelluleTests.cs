@@ -1,5 +1,8 @@
 using System;
 using System.Globalization;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Text;
 using System.Windows.Forms;
 using Xunit;
 
@@ -22,6 +25,25 @@ namespace Calderio.Tests
 			return Pilote.Champ<Label>(f, "lbCell").Text;
 		}
 
+		[DllImport("libc")]
+		static extern int readlink(string chemin, byte[] cible, int taille);
+
+		/// <summary>
+		/// Combien de fois le programme tient ouvert le fichier nom, d'après /proc/self/fd.
+		/// </summary>
+		static int Ouverts(string nom)
+		{
+			int n = 0;
+			byte[] cible = new byte[4096];
+			foreach (string fd in Directory.GetFiles("/proc/self/fd"))
+			{
+				int l = readlink(fd, cible, cible.Length);
+				if (l > 0 && Encoding.UTF8.GetString(cible, 0, l).EndsWith("/" + nom))
+					n++;
+			}
+			return n;
+		}
+
 		static string MeOuKChui(Form1 f)
 		{
 			string message = null;
@@ -34,6 +56,11 @@ namespace Calderio.Tests
 		{
 			using (Form1 f = Pilote.Principale())
 			{
+				int ouverts = Ouverts("calderio.dat");
+				Assert.Equal("Lac : 77 - Cellule : 5678 -> Lyon", Cellule(f, "208-01-77-5678;208-01-77-1234"));
+				Assert.Equal(ouverts, Ouverts("calderio.dat"));
+				// La cellule perdue un instant puis retrouvée redonne sa ville.
+				Assert.Equal("Impossible de trouver la cellule", Cellule(f, "208-01-77-0"));
 				Assert.Equal("Lac : 77 - Cellule : 5678 -> Lyon", Cellule(f, "208-01-77-5678;208-01-77-1234"));
 				Pilote.Touche(f, "Form1_KeyDown", Keys.D2);
 				MyPicturebox carte = Pilote.Carte(f);
@@ -48,8 +75,10 @@ namespace Calderio.Tests
 		{
 			using (Form1 f = Pilote.Principale())
 			{
+				int ouverts = Ouverts("cell.dat");
 				Assert.Equal("Lac : 77 - Cellule : 1111", Cellule(f, "208-01-77-1111"));
 				Assert.Equal("Cellule : 1111 inconnue dans la base", MeOuKChui(f));
+				Assert.Equal(ouverts, Ouverts("cell.dat"));
 				Cellule(f, "208-01-77-9999");
 				Assert.Equal("Code INSEE : 99999 inconnu dans la base", MeOuKChui(f));
 				Cellule(f, "208-01-77-abc");
@@ -71,6 +100,8 @@ namespace Calderio.Tests
 				Assert.False(etiquette.Visible);
 				Cellule(f, "208-01-77-5678");
 				Assert.True(etiquette.Visible);
+				Cellule(f, null);
+				Assert.Equal("Lac : 77 - Cellule : 5678 -> Lyon", Cellule(f, "208-01-77-5678"));
 				Pilote.Touche(f, "Form1_KeyDown", Keys.D8);
 				Assert.False(Pilote.Champ<MenuItem>(f, "menuItem20").Checked);
 				Cellule(f, "208-01-77-5678");
