@@ -45,14 +45,15 @@ namespace eSQL
 		{
 			_cmd=new SqliteCommand(sSql,conn._conn);
 		}
+		// La commande est libérée une fois lancée : sans cela, SQLite garderait le fichier ouvert
+		// après la fermeture de la connexion. Un lecteur ouvert la garde jusqu'à sa fermeture.
 		public SqlDataReader ExecuteReader()
 		{
-			return new SqlDataReader(_cmd.ExecuteReader(),_cmd);
+			using (_cmd)
+				return new SqlDataReader(_cmd.ExecuteReader());
 		}
 		public int ExecuteNonQuery()
 		{
-			// Une commande non libérée garderait le fichier ouvert après la fermeture de la
-			// connexion.
 			using (_cmd)
 				return _cmd.ExecuteNonQuery();
 		}
@@ -64,12 +65,10 @@ namespace eSQL
 	public class SqlDataReader
 	{
 		private SqliteDataReader _dr;
-		private SqliteCommand _cmd;
 
-		internal SqlDataReader(SqliteDataReader dr, SqliteCommand cmd)
+		internal SqlDataReader(SqliteDataReader dr)
 		{
 			_dr=dr;
-			_cmd=cmd;
 		}
 		public bool Read()
 		{
@@ -78,7 +77,6 @@ namespace eSQL
 		public void Close()
 		{
 			_dr.Close();
-			_cmd.Dispose();
 		}
 		public DataTable GetSchemaTable()
 		{
