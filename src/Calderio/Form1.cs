@@ -722,8 +722,6 @@ namespace Calderio
 		{
 			if (pictureBox1.CurrentVille.InfoVille!=null)
 			{
-				int Accroi = pictureBox1.CurrentVille.InfoVille.Pop99 - pictureBox1.CurrentVille.InfoVille.Pop90;
-				float pAccroi = (float)Accroi / (float) pictureBox1.CurrentVille.InfoVille.Pop90;
 				// superficie is divided by 100 before being shown in km². For example, 1250 is
 				// displayed as 12.50.
 				float ha = (float)pictureBox1.CurrentVille.InfoVille.superficie / 100;

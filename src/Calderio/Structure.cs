@@ -10,8 +10,7 @@ namespace Calderio
 	}
 	#region InfoVille
 	/// <summary>
-	/// Plain data holder. In the shown code MyPicturebox reads only NomVille, as the label text for
-	/// a town.
+	/// Plain data holder for one town, as read from calderio.dat.
 	/// </summary>
 	public class InfoVille
 	{
