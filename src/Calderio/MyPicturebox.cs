@@ -92,8 +92,7 @@ namespace Calderio
 				// Anything written to it is lost.
 				if (_currentIndex!=-1 && _villes.Count>0)
 				{
-					PBInfoVille pb=(PBInfoVille)_villes[_currentIndex];
-					return pb;
+					return (PBInfoVille)_villes[_currentIndex];
 				}
 				else
 					return new PBInfoVille(null);
@@ -151,8 +150,8 @@ namespace Calderio
 		{
 			if (!ModeVille)
 			{
-				float TonegHeigth=(float)RecZone.Height/(float)Image.Height*VitesseDefile;			
-				int newheigth=RecZone.Y-(int)TonegHeigth;
+				float PasHauteur=(float)RecZone.Height/Image.Height*VitesseDefile;			
+				int newheigth=RecZone.Y-(int)PasHauteur;
 				if (newheigth<0)
 					newheigth=0;
 			
@@ -181,8 +180,8 @@ namespace Calderio
 		{
 			if (!ModeVille)
 			{
-				float TonegWidth=(float)RecZone.Width/(float)Image.Width*VitesseDefile;
-				int newwidth=RecZone.X-(int)TonegWidth;
+				float PasLargeur=(float)RecZone.Width/Image.Width*VitesseDefile;
+				int newwidth=RecZone.X-(int)PasLargeur;
 				if (newwidth<0)
 					newwidth=0;
 				if (newwidth!=RecZone.X)
@@ -205,8 +204,8 @@ namespace Calderio
 		{
 			if (!ModeVille)
 			{
-				float TonegHeigth=RecZone.Height/(float)Image.Height*VitesseDefile;			
-				int newheigth=RecZone.Y+(int)TonegHeigth;
+				float PasHauteur=(float)RecZone.Height/Image.Height*VitesseDefile;			
+				int newheigth=RecZone.Y+(int)PasHauteur;
 				if (newheigth+RecZone.Height>Image.Height)
 					newheigth=Image.Height-RecZone.Height;
 				
@@ -231,8 +230,8 @@ namespace Calderio
 		{
 			if (!ModeVille)
 			{
-				float TonegWidth=(float)RecZone.Width/(float)Image.Width*VitesseDefile;
-				int newwidth=RecZone.X+(int)TonegWidth;
+				float PasLargeur=(float)RecZone.Width/Image.Width*VitesseDefile;
+				int newwidth=RecZone.X+(int)PasLargeur;
 				if (newwidth+RecZone.Width>Image.Width)
 					newwidth=Image.Width-RecZone.Width;
 				
