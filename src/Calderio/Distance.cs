@@ -42,22 +42,22 @@ namespace Calderio
 			double lon2;
 			double lat2;
 			double dist;
-			double radius = (double) 6378.0;
+			double radius = 6378.0;
 			Font police = new Font("Nina", 9.0f, FontStyle.Regular);
 
 			// On calcule pour chaque ville
 			foreach (MyPicturebox.PBInfoVille villeMarker in _myPB.Villes)
 			{
 				SizeF size = g.MeasureString ("000.000", police);
-				int tmp = (int) size.Width + PX_INTER_COLONNES;
+				int minWidth = (int) size.Width + PX_INTER_COLONNES;
 				colName = new ColumnHeader();
 				colName.Text = villeMarker.InfoVille.NomVille;
 				colName.Width  = (int) (g.MeasureString(colName.Text, police)).Width
 					             + PX_INTER_COLONNES;
 				
 				// Short names still get a column wide enough for a "000.000" value plus the gap.
-				if (colName.Width < tmp)
-					colName.Width = tmp;
+				if (colName.Width < minWidth)
+					colName.Width = minWidth;
 				listView1.Columns.Add(colName);
 				
 				// On crée la ligne (1ere colonne = nom de la ville)

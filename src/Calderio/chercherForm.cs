@@ -315,8 +315,8 @@ namespace Calderio
 						foreach(InfoVille iv in _villes)
 						{
 							ListViewItem lvi=new ListViewItem(iv.NomVille);
-							lvi.SubItems.Add(iv.Cp.ToString());
-							lvi.SubItems.Add(iv.Ci.ToString());
+							lvi.SubItems.Add(iv.Cp);
+							lvi.SubItems.Add(iv.Ci);
 							listView1.Items.Add(lvi);
 						}
 						listView1.EndUpdate();
