@@ -233,8 +233,7 @@ namespace LearnCell
 			try
 			{
 				SqlCommand insertsql = new SqlCommand(_InsertCommand,_conn);
-				int n=insertsql.ExecuteNonQuery();
-				return n;
+				return insertsql.ExecuteNonQuery();
 			}
 			catch
 			{
@@ -314,7 +313,6 @@ namespace LearnCell
 			if (SqlDR==null) return;
 			lv.BeginUpdate();
 			lv.Clear();
-			SqlDR.GetSchemaTable();
 			foreach (DataRow r in SqlDR.GetSchemaTable().Rows)
 			{
 				ColumnHeader colH=new ColumnHeader();
